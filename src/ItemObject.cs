@@ -1,0 +1,47 @@
+using UnityEngine;
+using System;
+
+public class ItemObject {
+
+	public String objectId;
+	public String objectName;
+	public int objectType; //base=0 variant = 1
+	public bool isDeleted; // deleted = true
+	public bool isDualSaber; // dual saber = true
+
+	public String objectScale;
+	public String objectPosition;
+	public String color;
+	public String shadowColor_start;
+	public String shadowColor_end;
+
+	public String objectRotation;
+
+	public String image_2d_name;
+	public String displayName; //the name displayed in the actual game, same for base models and variants
+	public int availabilityStatus; //0 = available for purchase, 1 = already purchased (from server), 2 = admin assigned, 3 = default
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+
+
+	/// <summary>
+	/// Parses "x,y,z" such as "0.5,1,2"; parts past the third are ignored, and fewer than three
+	/// give (1,1,1). A non-numeric part makes float.Parse throw.
+	/// </summary>
+	public Vector3 getVector3FromString(String str){
+		String[] splitString = str.Split(","[0]);
+		if(splitString.Length > 2){
+			// float.Parse reads decimals with the current culture's separator.
+			Vector3 res = new Vector3(float.Parse(splitString[0]), float.Parse(splitString[1]), float.Parse(splitString[2]));
+			return res;
+		}
+
+		return new Vector3(1f, 1f, 1f);
+	}
+}
