@@ -72,7 +72,7 @@ public static class Program
 				break;
 			case "store":
 				GameObject.Find("Background Camera").SendMessage("ShowStore", "");
-				Engine.Frame();
+				Engine.Frames(2);
 				break;
 			case "show":
 				Show(Find(words[1]), "");
@@ -121,7 +121,7 @@ public static class Program
 			string text = indent + "  [" + c.GetType().Name + "]";
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (f.DeclaringType != typeof(UnityEngine.Object))
-				text += " " + f.Name + "=" + Describe(f.GetValue(c));
+					text += " " + f.Name + "=" + Describe(f.GetValue(c));
 			if (c is Renderer) text += " color=" + ((Renderer)c).material.color;
 			if (c is ParticleSystem) text += " playing=" + ((ParticleSystem)c).isPlaying;
 			if (c is Animator) text += " state=" + ((Animator)c).currentState;

@@ -21,6 +21,8 @@ namespace UnityEngine
 
 		/// <summary>The activity's calls, as printed, for a test to read.</summary>
 		public static readonly List<string> ActivityCalls = new List<string>();
+		/// <summary>The exceptions that scripts threw, each also logged.</summary>
+		public static readonly List<Exception> Exceptions = new List<Exception>();
 		/// <summary>Every Debug line, as printed.</summary>
 		public static readonly List<string> Log = new List<string>();
 
@@ -93,7 +95,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			roots.Clear(); pendingDestroy.Clear(); coroutines.Clear(); touching.Clear();
-			scenes.Clear(); prefabs.Clear(); ActivityCalls.Clear(); Log.Clear();
+			scenes.Clear(); prefabs.Clear(); ActivityCalls.Clear(); Log.Clear(); Exceptions.Clear();
 			pendingLevel = null; fixedTimeDue = 0;
 			Time.Reset(); Input.Reset(); PlayerPrefs.values.Clear(); Graphics.drawn.Clear();
 			Screen.width = 1080; Screen.height = 1920;
@@ -141,8 +143,13 @@ namespace UnityEngine
 			if (arg != null) m = FindMethod(b.GetType(), name, new Type[] { arg is Collider ? typeof(Collider) : arg.GetType() });
 			if (m == null) m = FindMethod(b.GetType(), name, Type.EmptyTypes);
 			if (m == null) return;
+			// As in Unity, a script's exception is logged and the frame goes on.
 			try { m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { arg } : null); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			catch (TargetInvocationException e)
+			{
+				Exceptions.Add(e.InnerException);
+				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + b.GetType().Name + "." + name);
+			}
 		}
 
 		/// <summary>Awake (once) and OnEnable for a behaviour that has come alive in the scene.</summary>
