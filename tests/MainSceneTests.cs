@@ -85,6 +85,11 @@ public class MainSceneTests : GameTest
 		Assert.Contains("error while getting id..nonsense", Engine.Log);
 		Assert.Equal("h111", PlayerPrefs.GetString("hiltID"));
 
+		Find("Background Camera").SendMessage("setInAppStatus", "1");
+		Assert.Equal(1, PlayerPrefs.GetInt("isProVersion"));
+		Find("Background Camera").SendMessage("setInAppStatus", "yes");
+		Assert.Equal(0, PlayerPrefs.GetInt("isProVersion"));
+
 		Run("store");
 		Assert.NotNull(Find("HiltsPlaceholder"));
 	}
