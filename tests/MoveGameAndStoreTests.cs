@@ -114,7 +114,7 @@ public class MoveGameAndStoreTests : GameTest
 	public void ADragScrollsTheHiltsWithinTheirBoundsAndSelectsNothing()
 	{
 		OpenStore();
-		Run("drag HiltsPlaceholder 0 300");
+		Run("drag h101 0 300");
 		Near(1.5625f, Find("HiltsPlaceholder").transform.position.y, 0.01f);
 		Run("drag h101 0 -3000");
 		Assert.Equal(0, Find("HiltsPlaceholder").transform.position.y);

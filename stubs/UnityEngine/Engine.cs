@@ -128,7 +128,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name, Type[] args)
 		{
-			string key = type.FullName + "." + name + "/" + args.Length;
+			string key = type.FullName + "." + name + "(" + string.Join<Type>(",", args) + ")";
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
