@@ -200,10 +200,14 @@ public class ComponentTests : GameTest
 		QuantizeAnimation quantize = go.AddComponent<QuantizeAnimation>();
 		quantize.animationName = "walk";
 		quantize.speed = 2;
-		Engine.Frames(150);
+		Engine.Frames(73);
 		Animator animator = go.GetComponent<Animator>();
 		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("walk"));
 		Assert.Equal(0, animator.speed);
+		// 73 frames are 1.217 s of a 2 s loop: 0.608, held on the step 0.6.
+		Near(0.6f, animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 0.0001f);
+		Engine.Frames(60);
+		Near(0.1f, animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 0.0001f);
 	}
 
 	[Theory]

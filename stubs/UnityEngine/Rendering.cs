@@ -154,6 +154,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string state;
+		public float normalizedTime;
 		public bool IsName(string name) { return state == name; }
 	}
 
@@ -173,7 +174,7 @@ namespace UnityEngine
 			stateTime = normalizedTime;
 		}
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state, normalizedTime = stateTime }; }
 
 		void Update()
 		{
