@@ -30,10 +30,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-	}
+	public class Collision { }
 
 	public static class Physics
 	{
