@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -85,11 +84,7 @@ namespace UnityEngine
 		/// <summary>Calls the named method, private too, on each behaviour of this object.</summary>
 		public void SendMessage(string methodName, object value)
 		{
-			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-			{
-				MethodInfo m = Engine.FindMethod(b.GetType(), methodName, new Type[] { value.GetType() }) ?? Engine.FindMethod(b.GetType(), methodName, Type.EmptyTypes);
-				if (m != null) m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			}
+			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) Engine.Message(b, methodName, value);
 		}
 
 		public static GameObject Find(string name)
