@@ -58,12 +58,13 @@ public class ComponentTests : GameTest
 		Key(KeyCode.Alpha1);
 		Engine.Frames(60);
 		Near(0, script.endpos.localPosition.y, 0.01f);
-		Assert.True(light.intensity < 0);
+		Assert.Equal(0, light.intensity);
 
 		Key(KeyCode.Alpha1);
-		Engine.Frames(60);
-		Near(2, script.endpos.localPosition.y, 0.01f);
+		Engine.Frames(19);
 		Near(3, light.intensity, 0.2f);
+		Engine.Frames(40);
+		Near(2, script.endpos.localPosition.y, 0.01f);
 	}
 
 	[Fact]

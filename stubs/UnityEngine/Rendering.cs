@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+	public enum FilterMode { Point = 0, Bilinear = 1 }
 
 	public class Material : Object
 	{
@@ -68,7 +68,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return ownMaterial ?? (ownMaterial = new Material()); }
-			set { ownMaterial = value; }
 		}
 	}
 
@@ -90,7 +89,12 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class Light : Behaviour { public float intensity = 1; }
+	public class Light : Behaviour
+	{
+		float _intensity = 1;
+		// Kept within the engine's range of 0 to 8.
+		public float intensity { get { return _intensity; } set { _intensity = Mathf.Clamp(value, 0, 8); } }
+	}
 
 	public struct GradientColorKey
 	{
@@ -139,15 +143,15 @@ namespace UnityEngine
 		{
 			ParticleSystem system;
 			internal MainModule(ParticleSystem system) { this.system = system; }
-			public MinMaxGradient startColor { get { return new MinMaxGradient(system.startColor); } set { system.startColor = value.color; } }
+			public MinMaxGradient startColor { set { system.startColor = value.color; } }
 		}
 
 		public struct ColorOverLifetimeModule
 		{
 			ParticleSystem system;
 			internal ColorOverLifetimeModule(ParticleSystem system) { this.system = system; }
-			public bool enabled { get { return system.colorOverLifetimeEnabled; } set { system.colorOverLifetimeEnabled = value; } }
-			public MinMaxGradient color { get { return new MinMaxGradient(system.colorOverLifetimeGradient); } set { system.colorOverLifetimeGradient = value.gradient; } }
+			public bool enabled { set { system.colorOverLifetimeEnabled = value; } }
+			public MinMaxGradient color { set { system.colorOverLifetimeGradient = value.gradient; } }
 		}
 	}
 
@@ -189,9 +193,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { isPlaying = true; }
+		public void Play() { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class GUILayoutOption { }
