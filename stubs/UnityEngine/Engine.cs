@@ -59,23 +59,23 @@ namespace UnityEngine
 			{
 				fixedTimeDue -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				foreach (Behaviour b in LiveBehaviours()) if (b.started) Message(b, "FixedUpdate");
+				foreach (Behaviour b in Live<Behaviour>()) if (b.started) Message(b, "FixedUpdate");
 				Physics.Step();
 				Time.deltaTime = 1f / 60f;
 			}
-			foreach (Behaviour b in LiveBehaviours())
+			foreach (Behaviour b in Live<Behaviour>())
 				if (!b.started) { b.started = true; Message(b, "Start"); }
-			foreach (Behaviour b in LiveBehaviours()) if (b.started) Message(b, "Update");
+			foreach (Behaviour b in Live<Behaviour>()) if (b.started) Message(b, "Update");
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done || c.owner == null || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
 				if (Time.frameCount >= c.resumeFrame && Time.time >= c.resumeAt) c.Step();
 			}
-			foreach (Behaviour b in LiveBehaviours()) Message(b, "OnGUI");
-			foreach (Camera cam in Camera.Enabled())
+			foreach (Behaviour b in Live<Behaviour>()) Message(b, "OnGUI");
+			foreach (Camera cam in Live<Camera>())
 			{
 				Camera.current = cam;
-				foreach (Behaviour b in LiveBehaviours()) Message(b, "OnRenderObject");
+				foreach (Behaviour b in Live<Behaviour>()) Message(b, "OnRenderObject");
 				Camera.current = null;
 			}
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
@@ -116,13 +116,14 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) AddTree(child.gameObject, all);
 		}
 
-		static List<Behaviour> LiveBehaviours()
+		/// <summary>The components of type T on active scene objects, leaving out disabled behaviours.</summary>
+		internal static List<T> Live<T>() where T : Component
 		{
-			List<Behaviour> list = new List<Behaviour>();
+			List<T> list = new List<T>();
 			foreach (GameObject go in SceneObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
-						if (c is Behaviour && ((Behaviour)c).enabled && !c.destroyed) list.Add((Behaviour)c);
+						if (c is T && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)) list.Add((T)c);
 			return list;
 		}
 
@@ -193,16 +194,6 @@ namespace UnityEngine
 		{
 			go.destroyed = true;
 			foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
-		}
-
-		internal static List<Collider> LiveColliders()
-		{
-			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is Collider && !c.destroyed) list.Add((Collider)c);
-			return list;
 		}
 
 		/// <summary>Trigger events after a fixed step: Enter when a pair begins to overlap, Stay after, Exit when it parts.</summary>

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: plain physics. Colliders are axis-aligned boxes, rigidbodies move
 // by their velocity, and overlapping triggers send their events. No gravity, no collision response.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -41,7 +39,7 @@ namespace UnityEngine
 				Rigidbody body = go.GetComponent<Rigidbody>();
 				if (body != null && go.activeInHierarchy) go.transform.position += body.velocity * Time.fixedDeltaTime;
 			}
-			Engine.Triggers(Engine.LiveColliders());
+			Engine.Triggers(Engine.Live<Collider>());
 		}
 
 		/// <summary>The nearest collider of an active object that the ray enters.</summary>
@@ -49,7 +47,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float best = maxDistance;
-			foreach (Collider c in Engine.LiveColliders())
+			foreach (Collider c in Engine.Live<Collider>())
 			{
 				float enter;
 				if (Enters(ray, c.bounds, out enter) && enter <= best)
@@ -99,20 +97,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (Camera c in Enabled()) if (c.tag == "MainCamera") return c;
+				foreach (Camera c in Engine.Live<Camera>()) if (c.tag == "MainCamera") return c;
 				return null;
 			}
-		}
-
-		internal static List<Camera> Enabled()
-		{
-			List<Camera> list = new List<Camera>();
-			foreach (GameObject go in Engine.SceneObjects())
-			{
-				Camera c = go.GetComponent<Camera>();
-				if (c != null && c.enabled && go.activeInHierarchy) list.Add(c);
-			}
-			return list;
 		}
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }

@@ -91,9 +91,9 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		float _intensity = 1;
+		float m_Intensity = 1;
 		// Kept within the engine's range of 0 to 8.
-		public float intensity { get { return _intensity; } set { _intensity = Mathf.Clamp(value, 0, 8); } }
+		public float intensity { get { return m_Intensity; } set { m_Intensity = Mathf.Clamp(value, 0, 8); } }
 	}
 
 	public struct GradientColorKey
@@ -120,14 +120,12 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public float startLifetime = 5;
 		public bool isPlaying { get; private set; }
-		internal bool colorOverLifetimeEnabled;
-		internal Gradient colorOverLifetimeGradient;
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 
 		public MainModule main { get { return new MainModule(this); } }
-		public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
+		public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(); } }
 
 		public struct MinMaxGradient
 		{
@@ -148,10 +146,8 @@ namespace UnityEngine
 
 		public struct ColorOverLifetimeModule
 		{
-			ParticleSystem system;
-			internal ColorOverLifetimeModule(ParticleSystem system) { this.system = system; }
-			public bool enabled { set { system.colorOverLifetimeEnabled = value; } }
-			public MinMaxGradient color { set { system.colorOverLifetimeGradient = value.gradient; } }
+			public bool enabled { set { } }
+			public MinMaxGradient color { set { } }
 		}
 	}
 
