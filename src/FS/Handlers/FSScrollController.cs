@@ -23,9 +23,10 @@ namespace FS.Handlers
 			bool began, ended;
 			if(Input.touchCount > 0)
 			{
-				pointer = Input.GetTouch(0).position;
-				began = Input.GetTouch(0).phase == TouchPhase.Began;
-				ended = Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled;
+				Touch touch = Input.GetTouch(0);
+				pointer = touch.position;
+				began = touch.phase == TouchPhase.Began;
+				ended = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
 			}
 			else if(Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
 			{
