@@ -390,11 +390,11 @@ public class AccelerometerInput : MonoBehaviour {
 
     /// <summary>
     /// Forwards a shield tap to the perfect-zone script, which is looked up again if it was not
-    /// found in Start. The fallback looks for a name spelled differently from the one Start uses.
+    /// found in Start.
     /// </summary>
     private void btnPressed_moveShield(string objid) {
         if (script_moveCollisionPerfect == null) {
-            go_moves_perfect_zone = GameObject.Find("movev_perfect_zone");
+            go_moves_perfect_zone = GameObject.Find("move_perfect_zone");
             if (go_moves_perfect_zone != null) {
                 script_moveCollisionPerfect = go_moves_perfect_zone.GetComponent<MoveCollisionPerfect>();
             }

@@ -74,6 +74,19 @@ public class MoveGameAndStoreTests : GameTest
 	}
 
 	[Fact]
+	public void AShieldTapFindsThePerfectZoneHiddenWhileTheSceneStarted()
+	{
+		Program.Start();
+		Run("tap dark_side");
+		GameObject zone = Find("move_perfect_zone");
+		zone.SetActive(false);
+		Run("wait 1");
+		zone.SetActive(true);
+		Run("key F", "wait 2", "tap Shield_blue");
+		Assert.Equal(1, Calls("_SendHitSound()"));
+	}
+
+	[Fact]
 	public void TheIconsFallFasterAndTheSpeedIsReported()
 	{
 		StartMain();
