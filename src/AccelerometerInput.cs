@@ -651,11 +651,16 @@ public class AccelerometerInput : MonoBehaviour {
                                 setHiltEmissionState(true);
                             }
                             Debug.Log("should send method touch ended");
+                            #if UNITY_IOS
+                            _SendSaberStatus(isSaberOn ? "1" : "0");
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendSaberStatus", isSaberOn ? "1" : "0");
                                 }
                             }
+                            #endif
                             swingCooldown = 0.23f;
                             Debug.Log(" You just hit " + hit.collider.gameObject.name);
                         }
@@ -679,11 +684,16 @@ public class AccelerometerInput : MonoBehaviour {
                                     setHiltEmissionState(true);
                                 }
                                 Debug.Log("should send method");
+                                #if UNITY_IOS
+                                _SendSaberStatus(isSaberOn ? "1" : "0");
+                                #endif
+                                #if UNITY_ANDROID
                                 using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                     using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                         jo.Call("_SendSaberStatus", isSaberOn ? "1" : "0");
                                     }
                                 }
+                                #endif
                                 swingCooldown = 0.23f;
                                 Debug.Log(" You just hit " + hit.collider.gameObject.name);
                             }
@@ -886,8 +896,7 @@ public class AccelerometerInput : MonoBehaviour {
 
                 // The vertical hit check runs before the left/right checks and sets
                 // didDetectMovement, so a qualifying upward jerk always wins over a sideways one
-                // in the same frame. This branch never resets swingCooldown, so it can fire again
-                // on the very next frame while the difference stays above 0.22.
+                // in the same frame.
                 if (accY_dff > 0.22) {
                     // This condition is true for every value, because any number is above -0.25 or
                     // below 0.25. A vertical difference over 0.22 alone decides the hit path.
@@ -903,36 +912,52 @@ public class AccelerometerInput : MonoBehaviour {
                         }
 
                         Debug.Log("should send method");
+                        #if UNITY_IOS
+                        _SendHitSound();
+                        #endif
+                        #if UNITY_ANDROID
                         using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                 jo.Call("_SendHitSound");
                             }
                         }
+                        #endif
 
 
                         didDetectMovement = true;
+                        swingCooldown = swingDelay;
                     }
                 }
                 if (!didDetectMovement) {
                     if (isRight) {
                         if (accX_diff > accSensitivity) {
                             Debug.Log("should send method");
+                            #if UNITY_IOS
+                            _SendHitSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendHitSound");
                                 }
                             }
+                            #endif
                             didDetectMovement = true;
                             swingCooldown = swingDelay;
                         }
                         else if (accX_diff > 0.3) {
                             didDetectMovement = true;
                             Debug.Log("should send method");
+                            #if UNITY_IOS
+                            _SendSwingSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendSwingSound");
                                 }
                             }
+                            #endif
                             swingCooldown = swingDelay;
                         }
                     }
@@ -941,21 +966,31 @@ public class AccelerometerInput : MonoBehaviour {
                             didDetectMovement = true;
                             Debug.Log("should send method");
 
+                            #if UNITY_IOS
+                            _SendHitSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendHitSound");
                                 }
                             }
+                            #endif
                             swingCooldown = swingDelay;
                         }
                         else if (accX_diff < -0.3) {
                             didDetectMovement = true;
                             Debug.Log("should send method");
+                            #if UNITY_IOS
+                            _SendSwingSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendSwingSound");
                                 }
                             }
+                            #endif
                             swingCooldown = swingDelay;
                         }
                     }
@@ -965,22 +1000,32 @@ public class AccelerometerInput : MonoBehaviour {
                     if (isUp) {
                         if (accY_dff > accSensitivity) {
                             Debug.Log("should send method");
+                            #if UNITY_IOS
+                            _SendHitSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendHitSound");
                                 }
                             }
+                            #endif
                             swingCooldown = swingDelay;
                         }
                     }
                     else {
-                        if (accY_dff > 0.3) {
+                        if (accY_dff < -0.3) {
                             Debug.Log("should send method");
+                            #if UNITY_IOS
+                            _SendSwingSound();
+                            #endif
+                            #if UNITY_ANDROID
                             using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                                     jo.Call("_SendSwingSound");
                                 }
                             }
+                            #endif
                             swingCooldown = swingDelay;
                         }
                     }
@@ -994,26 +1039,31 @@ public class AccelerometerInput : MonoBehaviour {
             acc_last_y = accY;
         }
         else {
-            // Outside the swing branch the previous sample is zeroed before the difference is
-            // taken, so accX_diff is simply -accX. The test below therefore fires whenever the
-            // current X reading is below -0.6. For example, accX = -0.7 gives a diff of 0.7, and
-            // the same zeroing means swing detection restarts from 0 after the saber is switched
+            // Outside the swing branch the difference is taken from 0, so accX_diff is simply
+            // -accX. The test below fires on the frame the X reading drops below -0.6, for example
+            // from -0.5 to -0.7, and again only once it has come back above -0.6. The last reading
+            // is kept for that, and swing detection goes on from it when the saber is switched
             // back on.
-            acc_last_x = 0;
-            acc_last_y = 0;
             float accY_dff, accX_diff;
-            accY_dff = acc_last_y - accY;
-            accX_diff = acc_last_x - accX;
+            accY_dff = 0 - accY;
+            accX_diff = 0 - accX;
 
-            if (accX_diff > 0.6) {
+            if (accX_diff > 0.6 && acc_last_x >= -0.6) {
                 ((Behaviour)anim).enabled = true;
                 Debug.Log("should send method");
+                #if UNITY_IOS
+                _SendHitSound();
+                #endif
+                #if UNITY_ANDROID
                 using (AndroidJavaClass jc = new AndroidJavaClass(AccelerometerInput.classToCallAndroid)) {
                     using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
                         jo.Call("_SendHitSound");
                     }
                 }
+                #endif
             }
+            acc_last_x = accX;
+            acc_last_y = accY;
         }
     }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Globalization;
 
 using FS.Handlers;
 
@@ -276,15 +277,15 @@ public class CollectionStoreViewController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Expects "x,y,z" with at least three parts; fewer gives a unit scale. A malformed number
-	/// makes float.Parse throw, using the current culture.
+	/// Expects "x,y,z" with at least three parts and point decimals; fewer gives a unit scale. A
+	/// malformed number makes float.Parse throw.
 	/// </summary>
 	public Vector3 getVector3FromString(string str)
 	{
 		string[] arr = str.Split(',');
 		if(arr.Length > 2)
 		{
-			Vector3 vect = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+			Vector3 vect = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
 			return vect;
 		}
 
@@ -390,6 +391,10 @@ public class CollectionStoreViewController : MonoBehaviour {
 								    objInfo.availabilityStatus == 2 && PlayerPrefs.GetInt("hasRated") == 1))
 								{
 									Debug.Log("should send method");
+									#if UNITY_IOS
+									_SendDidSelectStoreItem(objName);
+									#endif
+									#if UNITY_ANDROID
 									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
 									{
 										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
@@ -397,6 +402,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 											obj_Activity.Call("_SendDidSelectStoreItem", objName);
 										}
 									}
+									#endif
 
 									//send identifier of product 
 									PlayerPrefs.SetString("hiltID", objName);
@@ -411,6 +417,10 @@ public class CollectionStoreViewController : MonoBehaviour {
 									setRateAppStatus("2");
 
 									Debug.Log("should send method");
+									#if UNITY_IOS
+									_SendDidTapOnRate();
+									#endif
+									#if UNITY_ANDROID
 									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
 									{
 										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
@@ -418,10 +428,15 @@ public class CollectionStoreViewController : MonoBehaviour {
 											obj_Activity.Call("_SendDidTapOnRate");
 										}
 									}
+									#endif
 								}
 								else
 								{
 									Debug.Log("should send method");
+									#if UNITY_IOS
+									_SendDidTapOnProVersion();
+									#endif
+									#if UNITY_ANDROID
 									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
 									{
 										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
@@ -429,6 +444,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 											obj_Activity.Call("_SendDidTapOnProVersion");
 										}
 									}
+									#endif
 								}
 							}
 						}
@@ -449,7 +465,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 						ItemObject objInfo = getObjectStatus(objName);
 						
 						// The mouse path grants every locked item with pro only and ignores
-						// hasRated; otherwise it calls the iOS native hook.
+						// hasRated; otherwise it asks the host for the pro version.
 						if(objInfo.availabilityStatus == 0 ||
 						   objInfo.availabilityStatus > 0 && PlayerPrefs.GetInt("isProVersion") == 1)
 						{		
@@ -460,7 +476,18 @@ public class CollectionStoreViewController : MonoBehaviour {
 						}
 						else
 						{
+							#if UNITY_IOS
 							_SendDidTapOnProVersion();
+							#endif
+							#if UNITY_ANDROID
+							using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+							{
+								using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+								{
+									obj_Activity.Call("_SendDidTapOnProVersion");
+								}
+							}
+							#endif
 						}
 					}
 				}

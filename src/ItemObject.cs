@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class ItemObject {
 
@@ -31,14 +32,14 @@ public class ItemObject {
 
 
 	/// <summary>
-	/// Parses "x,y,z" such as "0.5,1,2"; parts past the third are ignored, and fewer than three
-	/// give (1,1,1). A non-numeric part makes float.Parse throw.
+	/// Parses "x,y,z" such as "0.5,1,2", with a point as the decimal separator on every device;
+	/// parts past the third are ignored, and fewer than three give (1,1,1). A non-numeric part
+	/// makes float.Parse throw.
 	/// </summary>
 	public Vector3 getVector3FromString(String str){
 		String[] splitString = str.Split(","[0]);
 		if(splitString.Length > 2){
-			// float.Parse reads decimals with the current culture's separator.
-			Vector3 res = new Vector3(float.Parse(splitString[0]), float.Parse(splitString[1]), float.Parse(splitString[2]));
+			Vector3 res = new Vector3(float.Parse(splitString[0], CultureInfo.InvariantCulture), float.Parse(splitString[1], CultureInfo.InvariantCulture), float.Parse(splitString[2], CultureInfo.InvariantCulture));
 			return res;
 		}
 

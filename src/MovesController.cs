@@ -77,17 +77,22 @@ public class MovesController : MonoBehaviour {
 			if (fallingSpeed > maxFallingSpeed) {
 				// In FixedUpdate deltaTime is the fixed step, so speed drops 0.1 per second and
 				// caps at -3 after about 30 seconds.
-				fallingSpeed -= Time.deltaTime * 0.1f;
+				fallingSpeed = Mathf.Max(fallingSpeed - Time.deltaTime * 0.1f, maxFallingSpeed);
 				if( lastFallingSpeed > fallingSpeed){
 					// The cast truncates toward zero, so -0.2 gives -1 and -1.3 gives -2; the host
 					// gets -1, -2, -3 as speed passes 0, -1 and -2.
 					lastFallingSpeed = (int)fallingSpeed - 1;
 					Debug.Log("should send method");
+					#if UNITY_IOS
+					_SendBackSpeed(string.Empty + lastFallingSpeed);
+					#endif
+					#if UNITY_ANDROID
 					using (AndroidJavaClass jc = new AndroidJavaClass(classToCallAndroid)) {
 						using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx")) {
 							jo.Call("_SendBackSpeed", string.Empty + lastFallingSpeed);
 						}
 					}
+					#endif
 					Debug.Log("currentSpeed: " + lastFallingSpeed);
 				}
                 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System.Runtime.InteropServices;
+using System.Globalization;
 
 /// <summary>
 /// Rebuilds the weapon, blade colour and backdrop from the choices saved in PlayerPrefs, and sends
@@ -162,6 +163,10 @@ public class init_ViewController : MonoBehaviour {
         // An empty item list sends "[]".
         string joined = "[" + string.Join(",", arrStrings.ToArray()) + "]";
         Debug.Log("should send method");
+        #if UNITY_IOS
+        _GetListOfItems(joined);
+        #endif
+        #if UNITY_ANDROID
         using (AndroidJavaClass jc = new AndroidJavaClass(classToCallAndroid))        
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("ctx"))
@@ -169,6 +174,7 @@ public class init_ViewController : MonoBehaviour {
                 jo.Call("_GetListOfItems", joined);
                 }
         }
+        #endif
     }
 
     
@@ -450,11 +456,11 @@ public class init_ViewController : MonoBehaviour {
     public Vector3 getVector3FromString(string str)
     {
         // Fewer than three comma-separated parts gives (1,1,1). Extra parts are ignored.
-        // float.Parse uses the current culture's decimal separator.
+        // The decimal separator is a point whatever the device's language.
         string[] arr = str.Split(",".ToCharArray());
         if (arr.Length > 2)
         {
-            Vector3 vec = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+            Vector3 vec = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
 
             return vec;
         }
@@ -469,7 +475,7 @@ public class init_ViewController : MonoBehaviour {
         string[] arr = str_scale.Split(",".ToCharArray());
         if (arr.Length > 2)
         {
-            Vector3 vec = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+            Vector3 vec = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
 
             return vec;
         }
@@ -484,7 +490,7 @@ public class init_ViewController : MonoBehaviour {
         string[] arr = str_scale.Split(",".ToCharArray());
         if (arr.Length > 2)
         {
-            Vector3 vec = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+            Vector3 vec = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
 
             return vec;
         }

@@ -14,11 +14,11 @@ public class saberScript2 : MonoBehaviour {
     public float maxLightIntensity = 30;
     void Start () {
 
-        // Only "h105" looks up Saber_top and Saber_bottom; every other hilt uses a direct "blade"
-        // child.
+        // Only "h105" on a weapon that has a Saber_top looks up Saber_top and Saber_bottom; every
+        // other weapon uses a direct "blade" child.
         string hiltID = PlayerPrefs.GetString("hiltID");
 
-        if (hiltID.Equals("h105"))
+        if (hiltID.Equals("h105") && transform.Find("Saber_top") != null)
         {
             Transform saber_top = this.transform.Find("Saber_top");
             if (saber_top != null)

@@ -19,14 +19,18 @@ public class scrollList_store : MonoBehaviour {
 
 	public void RefreshDisplay(){
 
+		// The cells of an earlier call go, so each item keeps one cell.
+		foreach (Transform child in objectPool.transform)
+		{
+			Destroy(child.gameObject);
+		}
 		addCells ();
 	}
 
 	//adds the cells in scroll view
 	private void addCells()
 	{
-		// Each call takes one pooled object per item. Cells from earlier calls are not returned
-		// here, so refreshing twice doubles the cells.
+		// Each call takes one pooled object per item.
 		for (int i = 0; i < storeItemList.Count; i ++)
 		{
 			StoreItem item = storeItemList [i];

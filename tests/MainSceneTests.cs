@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,8 @@ public class MainSceneTests : GameTest
 	[Fact]
 	public void TheSavedHiltChoosesThePrefabAndItsScale()
 	{
+		// The item data's point decimals read the same where the device writes a decimal comma.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		StartMain("h111");
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Find("hilt").transform.localScale);
 
@@ -202,6 +205,11 @@ public class MainSceneTests : GameTest
 		Assert.Equal(2, Calls("_SendHitSound()"));
 		Run("tilt -0.7 0 0", "wait 1");
 		Assert.Equal(3, Calls("_SendHitSound()"));
+		// Held there it sends no more, until x comes back above -0.6 and drops again.
+		Run("wait 5");
+		Assert.Equal(3, Calls("_SendHitSound()"));
+		Run("tilt -0.5 0 0", "wait 1", "tilt -0.7 0 0", "wait 1");
+		Assert.Equal(4, Calls("_SendHitSound()"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -112,8 +113,10 @@ public class MoveGameAndStoreTests : GameTest
 	[Fact]
 	public void TheStoreShowsEveryHiltWithTitlesAndBadgesSpinning()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		OpenStore();
 		Assert.Equal(9, Cells().Length);
+		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), Find("h111").transform.localScale);
 		Assert.Null(Find("h114"));
 		Assert.Equal(Find("h100").transform.parent.position.y, Find("h101").transform.parent.position.y);
 		Assert.Equal("", Find("h102").transform.parent.parent.parent.GetComponentsInChildren<TextMesh>()[0].text);
@@ -194,5 +197,10 @@ public class MoveGameAndStoreTests : GameTest
 		Transform pool = Find("StorePool").transform;
 		Assert.Equal(3, pool.childCount);
 		Assert.All(pool.Cast<Transform>(), c => Assert.Equal("Sprites/storeItem_checked", c.GetComponent<Image>().sprite.name));
+
+		// Refreshing keeps one cell an item.
+		Find("StoreList").GetComponent<scrollList_store>().RefreshDisplay();
+		Run("wait 1");
+		Assert.Equal(3, pool.childCount);
 	}
 }
