@@ -17,20 +17,17 @@ public class saberScript2 : MonoBehaviour {
         // Only "h105" on a weapon that has a Saber_top looks up Saber_top and Saber_bottom; every
         // other weapon uses a direct "blade" child.
         string hiltID = PlayerPrefs.GetString("hiltID");
+        Transform saber_top = this.transform.Find("Saber_top");
 
-        if (hiltID.Equals("h105") && transform.Find("Saber_top") != null)
+        if (hiltID.Equals("h105") && saber_top != null)
         {
-            Transform saber_top = this.transform.Find("Saber_top");
-            if (saber_top != null)
-            {
-                GameObject parent = transform.Find("Saber_top").gameObject;
-                blade = parent.transform.Find("blade").gameObject;
-                GameObject parent_bottom = transform.Find("Saber_bottom").gameObject;
+            GameObject parent = saber_top.gameObject;
+            blade = parent.transform.Find("blade").gameObject;
+            GameObject parent_bottom = transform.Find("Saber_bottom").gameObject;
 
-                // Dual saber.
-                isDualSaber = true;
-                blade_dual = parent_bottom.transform.Find("blade (1)").gameObject;
-            }
+            // Dual saber.
+            isDualSaber = true;
+            blade_dual = parent_bottom.transform.Find("blade (1)").gameObject;
         }
         else
         {
