@@ -111,9 +111,9 @@ public class AccelerometerInput : MonoBehaviour {
         // this twice would shift them again.
         Vector3 shield_size = shield_blue.GetComponent<Collider>().bounds.size;
 
-        shield_blue.transform.position = new Vector3(shield_blue.transform.position.x + shield_size.x / 2, shield_blue.transform.position.y + shield_size.y / 1f, shield_blue.transform.position.z);
+        shield_blue.transform.position = new Vector3(shield_blue.transform.position.x + shield_size.x / 2, shield_blue.transform.position.y + shield_size.y, shield_blue.transform.position.z);
         shield_green.transform.position = new Vector3(shield_green.transform.position.x + shield_size.x / 2, shield_green.transform.position.y + shield_size.y / 2.3f, shield_green.transform.position.z);
-        shield_red.transform.position = new Vector3(shield_red.transform.position.x - shield_size.x / 2, shield_red.transform.position.y + shield_size.y / 1f, shield_red.transform.position.z);
+        shield_red.transform.position = new Vector3(shield_red.transform.position.x - shield_size.x / 2, shield_red.transform.position.y + shield_size.y, shield_red.transform.position.z);
         shield_yellow.transform.position = new Vector3(shield_yellow.transform.position.x - shield_size.x / 2, shield_yellow.transform.position.y + shield_size.y / 2.3f, shield_yellow.transform.position.z);
 
         go_movesController = GameObject.Find("MovesController");
@@ -187,18 +187,15 @@ public class AccelerometerInput : MonoBehaviour {
 
             GameObject saberRef = GameObject.Find("saber");
 
-            saberScript2 saberScript = saberRef.
-            GetComponent<saberScript2>();
+            saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
             saberScript.saberOn = true;
             isSaberOn = true;
             setHiltEmissionState(true);
         }
         else {
             GameObject[] saberRefs = GameObject.FindGameObjectsWithTag("saber");
-            foreach (GameObject sabRef in saberRefs) {
-                GameObject saberRef = sabRef;
-                saberScript2 saberScript = saberRef.
-                GetComponent<saberScript2>();
+            foreach (GameObject saberRef in saberRefs) {
+                saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
                 saberScript.saberOn = true;
                 isSaberOn = true;
                 setHiltEmissionState(true);
@@ -211,18 +208,15 @@ public class AccelerometerInput : MonoBehaviour {
 
             GameObject saberRef = GameObject.Find("saber");
 
-            saberScript2 saberScript = saberRef.
-            GetComponent<saberScript2>();
+            saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
             saberScript.saberOn = false;
             isSaberOn = false;
             setHiltEmissionState(false);
         }
         else {
             GameObject[] sabers = GameObject.FindGameObjectsWithTag("saber");
-            foreach (GameObject sabRef in sabers) {
-                GameObject saberRef = sabRef;
-                saberScript2 saberScript = saberRef.
-                GetComponent<saberScript2>();
+            foreach (GameObject saberRef in sabers) {
+                saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
                 saberScript.saberOn = false;
                 isSaberOn = false;
                 setHiltEmissionState(false);
@@ -306,7 +300,7 @@ public class AccelerometerInput : MonoBehaviour {
             Vector3 colorVector = viewScript.getVector3FromString(viewScript.current_saber.color);
             // The colour vector components are cast straight to byte, so they are expected to be
             // between 0 and 255.
-            Color32 newColor = new Color32((byte)colorVector[0], (byte)colorVector[1], (byte)colorVector[2], 255); ;
+            Color32 newColor = new Color32((byte)colorVector[0], (byte)colorVector[1], (byte)colorVector[2], 255);
             swort_glow.GetComponent<ParticleSystem>().startColor = newColor;
             // startLifetime and Play are applied only if the system is not already playing, so
             // repeated "on" calls only recolour the glow.
@@ -422,8 +416,8 @@ public class AccelerometerInput : MonoBehaviour {
 
         float accXpre = Input.acceleration.x * -1;
         // Mapped tilt inputs for the single-blade pose. X is inverted. Y becomes 1 + y, so a phone
-        // held flat (y = 0) gives 1 and upright (y = -1) gives 0. Line 385 scales these into Euler
-        // degrees: y = -0.5 and x = 0.2 give pitch 25 and roll -6.
+        // held flat (y = 0) gives 1 and upright (y = -1) gives 0. quaternionDegrees below scales
+        // these into Euler degrees: y = -0.5 and x = 0.2 give pitch 25 and roll -6.
         float accYpre = 1 - Input.acceleration.y * -1;
 
         if (!isMoveGameOn) {
@@ -441,7 +435,7 @@ public class AccelerometerInput : MonoBehaviour {
                     Debug.Log("animation playing");
                 }
                 else {
-                    ((Behaviour)anim).enabled = false;
+                    anim.enabled = false;
                 }
 
                 Vector3 quaternionDegrees = new Vector3(50 * accYpre, 0, 30 * accXpre);
@@ -539,7 +533,7 @@ public class AccelerometerInput : MonoBehaviour {
                 else {
 
                     if (!isInRotateMode) {
-                        transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(0, 0, 0)), Mathf.PingPong(startTime, 1));
+                        transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(Vector3.zero), Mathf.PingPong(startTime, 1));
                     }
                 }
             }
@@ -577,7 +571,7 @@ public class AccelerometerInput : MonoBehaviour {
             }
         }
         else if (Input.GetKeyDown(KeyCode.X)) {
-            ((Behaviour)anim).enabled = true;
+            anim.enabled = true;
             if (isDualSaber == false) {
                 anim.Play("anim_close_saber");
             }
@@ -602,7 +596,7 @@ public class AccelerometerInput : MonoBehaviour {
             GameObject hiltRef = GameObject.Find("hilt");
             GameObject myhiltRef = GameObject.Find("MySaber");
             if (hiltRef != null) {
-                Vector3 orgHiltPos = new Vector3(0f, 0f, 0f);
+                Vector3 orgHiltPos = Vector3.zero;
                 Transform[] objectsInChildren = myhiltRef.GetComponentsInChildren<Transform>();
                 foreach (Transform objectInChildren in objectsInChildren) {
                     Debug.Log("childddd name: " + objectInChildren.name);
@@ -638,8 +632,7 @@ public class AccelerometerInput : MonoBehaviour {
                     else if (hit.collider.gameObject.name.Equals("saber")) {
                         if (isDualSaber) {
                             GameObject saberRef = GameObject.Find("saber");
-                            saberScript2 saberScript = saberRef.
-                            GetComponent<saberScript2>();
+                            saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
                             if (saberScript.saberOn) {
                                 saberScript.saberOn = false;
                                 isSaberOn = false;
@@ -670,9 +663,7 @@ public class AccelerometerInput : MonoBehaviour {
                             // once per object.
                             GameObject[] sabers = GameObject.FindGameObjectsWithTag("saber");
                             foreach (GameObject saber in sabers) {
-                                GameObject saberRef = saber;
-                                saberScript2 saberScript = saberRef.
-                                GetComponent<saberScript2>();
+                                saberScript2 saberScript = saber.GetComponent<saberScript2>();
                                 if (saberScript.saberOn) {
                                     saberScript.saberOn = false;
                                     isSaberOn = false;
@@ -776,8 +767,7 @@ public class AccelerometerInput : MonoBehaviour {
                 else if (hit.collider.gameObject.name.Equals("saber")) {
                     if (isDualSaber) {
                         GameObject saberRef = GameObject.Find("saber");
-                        saberScript2 saberScript = saberRef.
-                        GetComponent<saberScript2>();
+                        saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
                         if (saberScript.saberOn) {
                             saberScript.saberOn = false;
                             isSaberOn = false;
@@ -792,8 +782,7 @@ public class AccelerometerInput : MonoBehaviour {
                     else {
                         GameObject[] sabers = GameObject.FindGameObjectsWithTag("saber");
                         foreach (GameObject saber in sabers) {
-                            saberScript2 saberScript = saber.
-                            GetComponent<saberScript2>();
+                            saberScript2 saberScript = saber.GetComponent<saberScript2>();
                             if (saberScript.saberOn) {
                                 saberScript.saberOn = false;
                                 isSaberOn = false;
@@ -851,8 +840,7 @@ public class AccelerometerInput : MonoBehaviour {
                 if (hit.collider.gameObject.name.Equals("saber") || hit.collider.gameObject.name.Equals("RotatingPath")) {
                     if (isDualSaber) {
                         GameObject saberRef = GameObject.Find("saber");
-                        saberScript2 saberScript = saberRef.
-                        GetComponent<saberScript2>();
+                        saberScript2 saberScript = saberRef.GetComponent<saberScript2>();
                     }
                     else {
                         if (myhilt == null) {
@@ -881,29 +869,29 @@ public class AccelerometerInput : MonoBehaviour {
             swingCooldown -= Time.deltaTime;
 
             if (swingCooldown <= 0) {
-                float accY_dff, accX_diff;
+                float accY_diff, accX_diff;
                 // The differences are previous minus current. A positive X difference means the
                 // reading dropped since the last frame, and that is what isRight means here. For
                 // example, last X 0.5 and current X -0.6 give 1.1, which is above the 0.9
                 // sensitivity and is reported as a hit.
-                accY_dff = acc_last_y - accY;
+                accY_diff = acc_last_y - accY;
                 accX_diff = acc_last_x - accX;
 
-                bool isRight = accX_diff > 0 ? true : false;
-                bool isUp = accY_dff > 0 ? true : false;
+                bool isRight = accX_diff > 0;
+                bool isUp = accY_diff > 0;
                 bool didDetectMovement = false;
                 var swingDelay = 0.2f;
 
                 // The vertical hit check runs before the left/right checks and sets
                 // didDetectMovement, so a qualifying upward jerk always wins over a sideways one
                 // in the same frame.
-                if (accY_dff > 0.22) {
+                if (accY_diff > 0.22) {
                     // This condition is true for every value, because any number is above -0.25 or
                     // below 0.25. A vertical difference over 0.22 alone decides the hit path.
                     // Tightening it to an AND would change which gestures count as hits.
                     if (accX_diff > -0.25 || accX_diff < 0.25) {
 
-                        ((Behaviour)anim).enabled = true;
+                        anim.enabled = true;
                         if (isDualSaber == false) {
                             anim.Play("anim_close_saber");
                         }
@@ -998,7 +986,7 @@ public class AccelerometerInput : MonoBehaviour {
 
                 if (!didDetectMovement) {
                     if (isUp) {
-                        if (accY_dff > accSensitivity) {
+                        if (accY_diff > accSensitivity) {
                             Debug.Log("should send method");
                             #if UNITY_IOS
                             _SendHitSound();
@@ -1014,7 +1002,7 @@ public class AccelerometerInput : MonoBehaviour {
                         }
                     }
                     else {
-                        if (accY_dff < -0.3) {
+                        if (accY_diff < -0.3) {
                             Debug.Log("should send method");
                             #if UNITY_IOS
                             _SendSwingSound();
@@ -1044,12 +1032,12 @@ public class AccelerometerInput : MonoBehaviour {
             // from -0.5 to -0.7, and again only once it has come back above -0.6. The last reading
             // is kept for that, and swing detection goes on from it when the saber is switched
             // back on.
-            float accY_dff, accX_diff;
-            accY_dff = 0 - accY;
+            float accY_diff, accX_diff;
+            accY_diff = 0 - accY;
             accX_diff = 0 - accX;
 
             if (accX_diff > 0.6 && acc_last_x >= -0.6) {
-                ((Behaviour)anim).enabled = true;
+                anim.enabled = true;
                 Debug.Log("should send method");
                 #if UNITY_IOS
                 _SendHitSound();
