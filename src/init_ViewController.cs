@@ -108,30 +108,30 @@ public class init_ViewController : MonoBehaviour {
         //make sure the split exists and that it works
         if(split_arr.Length > 1)
         {
-            string s1 = split_arr[0], s2 = split_arr[1];
-            Debug.Log("Selected item: s1: "+ s1 + " s2: " + s2);
+            string item_id = split_arr[0], item_type = split_arr[1];
+            Debug.Log("Selected item: s1: "+ item_id + " s2: " + item_type);
 
-            Debug.Log("user did select item: " + s1 + "&&" + s2);
+            Debug.Log("user did select item: " + item_id + "&&" + item_type);
             // Types 1 to 4 map to hilt, saber, background and sound. Any other type stores
             // nothing, but the scene is still rebuilt below.
-            if (s2.Equals("1"))
+            if (item_type.Equals("1"))
             {
-                PlayerPrefs.SetString("hiltID", s1);
+                PlayerPrefs.SetString("hiltID", item_id);
             }
             else
-                if (s2.Equals("2"))
+                if (item_type.Equals("2"))
             {
-                PlayerPrefs.SetString("saberID", s1);
+                PlayerPrefs.SetString("saberID", item_id);
             }
             else
-                if (s2.Equals("3"))
+                if (item_type.Equals("3"))
             {
-                PlayerPrefs.SetString("backgroundID", s1);
+                PlayerPrefs.SetString("backgroundID", item_id);
             }
             else
-                if (s2.Equals("4"))
+                if (item_type.Equals("4"))
             {
-                PlayerPrefs.SetString("soundbgID", s1);
+                PlayerPrefs.SetString("soundbgID", item_id);
             }
         }
         else
@@ -348,7 +348,7 @@ public class init_ViewController : MonoBehaviour {
                     Vector3 objScale = getScaleFromString(obj.objectScale);
 
                     hilt.transform.localScale = objScale;
-                    hilt.transform.parent = GameObject.Find(gobj_parrent_name).transform.transform;
+                    hilt.transform.parent = GameObject.Find(gobj_parrent_name).transform;
                     hilt.transform.localPosition = objPos;
                     hilt.name = gobj_name;
                     // Any failure, such as a missing resource or parent, is only printed, which
@@ -367,9 +367,8 @@ public class init_ViewController : MonoBehaviour {
         else if (obj.objectType == 2) // saber
         {
             GameObject[] sabers = GameObject.FindGameObjectsWithTag("saber");
-            foreach (GameObject child in sabers)
+            foreach (GameObject saber_child in sabers)
             {
-                GameObject saber_child = child;
                 // The colour is "r,g,b" with each part in 0–255. "255,0,0" gives a red trail, and
                 // a malformed string gives (1,1,1), which is nearly black.
                 Vector3 v3 = getVector3FromString(obj.color);
@@ -377,22 +376,22 @@ public class init_ViewController : MonoBehaviour {
                     new Color32((byte)v3[0],
                       (byte)v3[1],
                       (byte)v3[2],
-                      (byte)255);
+                      255);
 
-                Transform[] childesss = saber_child.GetComponentsInChildren<Transform>();
-                foreach (Transform xa in childesss)
+                Transform[] saber_parts = saber_child.GetComponentsInChildren<Transform>();
+                foreach (Transform part in saber_parts)
                 {
-                    if (xa.name == ("plasma"))
+                    if (part.name == ("plasma"))
                     {
-                        MeshRenderer vnewRenderer = (MeshRenderer)xa.GetComponent<MeshRenderer>();
+                        MeshRenderer plasmaRenderer = part.GetComponent<MeshRenderer>();
                         // The plasma is always white. Only the trail takes the item colour.
-                        vnewRenderer.material.SetColor("_Color", Color.white);
+                        plasmaRenderer.material.SetColor("_Color", Color.white);
                         Debug.Log("a fost gasit saber-ul");
                     }
                     else
-                        if (xa.name == ("trail"))
+                        if (part.name == ("trail"))
                     {
-                        js_saber_trail = xa.gameObject.GetComponent<saberTrail>();
+                        js_saber_trail = part.gameObject.GetComponent<saberTrail>();
 
                         if (js_saber_trail != null)
                         {
@@ -442,11 +441,11 @@ public class init_ViewController : MonoBehaviour {
             }
 
             //instantiate new child
-            GameObject hilt = (GameObject)Instantiate(Resources.Load(obj.objectName));
+            GameObject background = (GameObject)Instantiate(Resources.Load(obj.objectName));
             Debug.Log("instantiated new background");
-            hilt.transform.parent = parent_obj.transform.transform;
+            background.transform.parent = parent_obj.transform;
             // The new backdrop sits at the parent's origin.
-            hilt.transform.localPosition = Vector3.zero;
+            background.transform.localPosition = Vector3.zero;
 
             Debug.Log("Changed Background!!!!!!");
         }
@@ -466,7 +465,7 @@ public class init_ViewController : MonoBehaviour {
         }
         else
         {
-            return new Vector3(1.0f, 1.0f, 1.0f);
+            return Vector3.one;
         }
     }
 
@@ -481,13 +480,13 @@ public class init_ViewController : MonoBehaviour {
         }
         else
         {
-            return new Vector3(1.0f, 1.0f, 1.0f);
+            return Vector3.one;
         }
     }
 
-    private Vector3 getPositionFromString(string str_scale)
+    private Vector3 getPositionFromString(string str_position)
     {
-        string[] arr = str_scale.Split(",".ToCharArray());
+        string[] arr = str_position.Split(",".ToCharArray());
         if (arr.Length > 2)
         {
             Vector3 vec = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
@@ -497,7 +496,7 @@ public class init_ViewController : MonoBehaviour {
         else
         {
             // The position fallback is also (1,1,1), not the origin.
-            return new Vector3(1.0f, 1.0f, 1.0f);
+            return Vector3.one;
         }
     }
 
