@@ -18,7 +18,7 @@ public class ChooseSelection : MonoBehaviour {
 			// still held.
 			if(!isTransitionStarted)
 			{
-				Ray finger_ray = Camera.main.ScreenPointToRay((Vector3)Input.GetTouch(0).position);
+				Ray finger_ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 				RaycastHit finger_hit;
 				if(Physics.Raycast(finger_ray, out finger_hit)){
 					

@@ -29,7 +29,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 	{
 		// Scrolling moves the placeholder, so every hilt must be parented under it; this runs in
 		// Awake so the controller exists before Start builds the grid.
-		scrollController = GameObject.Find("HiltsPlaceholder").gameObject.AddComponent<FS.Handlers.FSScrollController>();
+		scrollController = GameObject.Find("HiltsPlaceholder").AddComponent<FSScrollController>();
 		scrollController.contentHeight = 14.5f;
 		scrollController.viewHeight = 0;
 	}
@@ -108,14 +108,14 @@ public class CollectionStoreViewController : MonoBehaviour {
 		// below.
 		int rows = (int)Mathf.Floor(number_items/items_per_row); //number of rows
 
-		float cameraScreebHeight = 2.0f * Camera.main.orthographicSize;
-		float cameraScreenWidth = cameraScreebHeight * Camera.main.aspect;
+		float cameraScreenHeight = 2.0f * Camera.main.orthographicSize;
+		float cameraScreenWidth = cameraScreenHeight * Camera.main.aspect;
 		// Each of the two columns gets half the visible width. Example: orthographicSize 5 and
 		// aspect 0.5 give height 10, width 5, column 2.5, first centre x = -1.25.
 		float overAllWidth = cameraScreenWidth/items_per_row;
 
 		float initialX = -cameraScreenWidth/2 + overAllWidth/2;
-		float initialY = cameraScreebHeight/2 - overAllWidth/2; //maximum top
+		float initialY = cameraScreenHeight/2 - overAllWidth/2; //maximum top
 
 		//decreaseing from max y: 
 		float currentY = initialY;
@@ -180,15 +180,14 @@ public class CollectionStoreViewController : MonoBehaviour {
 
 			colliderGo.transform.parent = collisionGo.transform;
 
-			colliderGo.transform.localPosition = new Vector3(0,0,0);
+			colliderGo.transform.localPosition = Vector3.zero;
 			// The 30° tilt is applied to the collider parent, so the BoxCollider added next, and
 			// its hit area, tilt with it.
 			colliderGo.transform.Rotate(new Vector3(30,0,0));
 
 			colliderGo.AddComponent<BoxCollider>();
 			GameObject go_itemTitle = (GameObject)Instantiate(Resources.Load("ItemTitle"));
-			Transform txtLabell = go_itemTitle.transform;
-			TextMesh item_title = txtLabell.GetComponent<TextMesh>();
+			TextMesh item_title = go_itemTitle.GetComponent<TextMesh>();
 			if(!objInfo.displayName.Equals("default"))
 			{
 				item_title.text = objInfo.displayName;
@@ -235,19 +234,19 @@ public class CollectionStoreViewController : MonoBehaviour {
 			// each one sits centred in its cell.
 			if(objInfo.objectId.Equals("h100"))
 			{
-				go_newhilt.transform.localPosition =  new Vector3(0,4.5f * go_newhilt.transform.localScale.y + 0,0);
+				go_newhilt.transform.localPosition =  new Vector3(0,4.5f * go_newhilt.transform.localScale.y,0);
 			}
 			else if (objInfo.objectId.Equals("h101"))
 			{
-				go_newhilt.transform.localPosition =  new Vector3(0,0.01f * go_newhilt.transform.localScale.y + 0 + 0,0);
+				go_newhilt.transform.localPosition =  new Vector3(0,0.01f * go_newhilt.transform.localScale.y,0);
 			}
 			else if (objInfo.objectId.Equals("h111"))
 			{
-				go_newhilt.transform.localPosition =  new Vector3(0.94f * go_newhilt.transform.localScale.x + 0,-0.50f * go_newhilt.transform.localScale.y,-0.02f * go_newhilt.transform.localScale.z);
+				go_newhilt.transform.localPosition =  new Vector3(0.94f * go_newhilt.transform.localScale.x,-0.50f * go_newhilt.transform.localScale.y,-0.02f * go_newhilt.transform.localScale.z);
 			}
 			else if (objInfo.objectId.Equals("h113"))
 			{
-				go_newhilt.transform.localPosition =  new Vector3(0.94f * go_newhilt.transform.localScale.x + 0,-0.57f * go_newhilt.transform.localScale.y,-0.02f * go_newhilt.transform.localScale.z);
+				go_newhilt.transform.localPosition =  new Vector3(0.94f * go_newhilt.transform.localScale.x,-0.57f * go_newhilt.transform.localScale.y,-0.02f * go_newhilt.transform.localScale.z);
 			}
 			else if (objInfo.objectId.Equals("h108"))
 			{
@@ -271,7 +270,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 			}
 			else
 			{
-				go_newhilt.transform.localPosition = new Vector3(0,0,0);
+				go_newhilt.transform.localPosition = Vector3.zero;
 			}
 		}
 	}
@@ -289,7 +288,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 			return vect;
 		}
 
-		return new Vector3(1,1,1);
+		return Vector3.one;
 	}
 
 
@@ -329,9 +328,9 @@ public class CollectionStoreViewController : MonoBehaviour {
 		{
 			// Every Escape press goes to the Android activity through its static "ctx"; this needs
 			// a Java class that only exists on Android.
-			using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+			using (AndroidJavaClass cls_Activity = new AndroidJavaClass(classToCallAndroid))
 			{
-				using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+				using (AndroidJavaObject obj_Activity = cls_Activity.GetStatic<AndroidJavaObject>("ctx"))
 				{
 					obj_Activity.Call("_DidPressedBackButton", "1");
 				}
@@ -367,7 +366,7 @@ public class CollectionStoreViewController : MonoBehaviour {
 			{
 				if(Input.GetTouch(0).phase == TouchPhase.Ended)
 				{
-					Ray finger_ray = Camera.main.ScreenPointToRay((Vector3)Input.GetTouch(0).position);
+					Ray finger_ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 					RaycastHit finger_hit;
 					if(Physics.Raycast(finger_ray, out finger_hit)){
 
@@ -395,9 +394,9 @@ public class CollectionStoreViewController : MonoBehaviour {
 									_SendDidSelectStoreItem(objName);
 									#endif
 									#if UNITY_ANDROID
-									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+									using (AndroidJavaClass cls_Activity = new AndroidJavaClass(classToCallAndroid))
 									{
-										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+										using (AndroidJavaObject obj_Activity = cls_Activity.GetStatic<AndroidJavaObject>("ctx"))
 										{
 											obj_Activity.Call("_SendDidSelectStoreItem", objName);
 										}
@@ -421,9 +420,9 @@ public class CollectionStoreViewController : MonoBehaviour {
 									_SendDidTapOnRate();
 									#endif
 									#if UNITY_ANDROID
-									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+									using (AndroidJavaClass cls_Activity = new AndroidJavaClass(classToCallAndroid))
 									{
-										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+										using (AndroidJavaObject obj_Activity = cls_Activity.GetStatic<AndroidJavaObject>("ctx"))
 										{
 											obj_Activity.Call("_SendDidTapOnRate");
 										}
@@ -437,9 +436,9 @@ public class CollectionStoreViewController : MonoBehaviour {
 									_SendDidTapOnProVersion();
 									#endif
 									#if UNITY_ANDROID
-									using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+									using (AndroidJavaClass cls_Activity = new AndroidJavaClass(classToCallAndroid))
 									{
-										using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+										using (AndroidJavaObject obj_Activity = cls_Activity.GetStatic<AndroidJavaObject>("ctx"))
 										{
 											obj_Activity.Call("_SendDidTapOnProVersion");
 										}
@@ -480,9 +479,9 @@ public class CollectionStoreViewController : MonoBehaviour {
 							_SendDidTapOnProVersion();
 							#endif
 							#if UNITY_ANDROID
-							using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass(classToCallAndroid))
+							using (AndroidJavaClass cls_Activity = new AndroidJavaClass(classToCallAndroid))
 							{
-								using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("ctx"))
+								using (AndroidJavaObject obj_Activity = cls_Activity.GetStatic<AndroidJavaObject>("ctx"))
 								{
 									obj_Activity.Call("_SendDidTapOnProVersion");
 								}

@@ -26,8 +26,6 @@ namespace UnityEngine
 			if (inScene) Engine.roots.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeInHierarchy
 		{
 			get { return activeSelf && (transform.parent == null ? Engine.roots.Contains(this) : transform.parent.gameObject.activeInHierarchy); }
