@@ -43,6 +43,6 @@ public class ItemObject {
 			return res;
 		}
 
-		return new Vector3(1f, 1f, 1f);
+		return Vector3.one;
 	}
 }

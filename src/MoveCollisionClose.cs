@@ -19,10 +19,10 @@ public class MoveCollisionClose : MonoBehaviour {
 		// Every object reaching this trigger is removed and costs points, unless move_perfect_zone
 		// is absent from the scene.
 		Destroy(other.gameObject);
-		GameObject perft = GameObject.Find ("move_perfect_zone");
+		GameObject go_perfect_zone = GameObject.Find ("move_perfect_zone");
 
-		if(perft != null) {
-			MoveCollisionPerfect move_perfect_collision = perft.GetComponent<MoveCollisionPerfect>();
+		if(go_perfect_zone != null) {
+			MoveCollisionPerfect move_perfect_collision = go_perfect_zone.GetComponent<MoveCollisionPerfect>();
 			move_perfect_collision.SendLostGame();
 		}
 	}

@@ -53,10 +53,10 @@ public class MovesController : MonoBehaviour {
 
 		GameObject go_master = GameObject.Find ("MySaber");
 		script_vc = go_master.GetComponent<AccelerometerInput>();
-		GameObject gameObjectSec = GameObject.Find ("move_perfect_zone");
-		if(gameObjectSec!=null){
-			MoveCollisionPerfect gameObjectSecScript = gameObjectSec.GetComponent<MoveCollisionPerfect>();
-			gameObjectSecScript.ResetScore();
+		GameObject go_perfect_zone = GameObject.Find ("move_perfect_zone");
+		if(go_perfect_zone!=null){
+			MoveCollisionPerfect script_moveCollisionPerfect = go_perfect_zone.GetComponent<MoveCollisionPerfect>();
+			script_moveCollisionPerfect.ResetScore();
 			
 			
 		}

@@ -21,13 +21,12 @@ public class saberScript2 : MonoBehaviour {
 
         if (hiltID.Equals("h105") && saber_top != null)
         {
-            GameObject parent = saber_top.gameObject;
-            blade = parent.transform.Find("blade").gameObject;
-            GameObject parent_bottom = transform.Find("Saber_bottom").gameObject;
+            blade = saber_top.Find("blade").gameObject;
+            Transform saber_bottom = transform.Find("Saber_bottom");
 
             // Dual saber.
             isDualSaber = true;
-            blade_dual = parent_bottom.transform.Find("blade (1)").gameObject;
+            blade_dual = saber_bottom.Find("blade (1)").gameObject;
         }
         else
         {
@@ -89,7 +88,7 @@ public class saberScript2 : MonoBehaviour {
         {
 			
             // Closes Time.deltaTime*10 of the gap each frame; about a sixth at 60 fps.
-            blade.transform.localScale = Vector3.Lerp(blade.transform.localScale, new Vector3(1, 1, 1), Time.deltaTime * 10);
+            blade.transform.localScale = Vector3.Lerp(blade.transform.localScale, Vector3.one, Time.deltaTime * 10);
             // Trail appears only once the blade is mostly out: y above 0.5 for dual, 0.9 for
             // single.
             if(blade.transform.localScale.y > (isDualSaber? 0.5: 0.9)  && trail != null && !trail.GetComponent<Renderer>().enabled) {
@@ -97,7 +96,7 @@ public class saberScript2 : MonoBehaviour {
             }
 
             if (isDualSaber && blade_dual != null) {
-                blade_dual.transform.localScale = Vector3.Lerp(blade_dual.transform.localScale, new Vector3(1, 1, 1), Time.deltaTime * 10);
+                blade_dual.transform.localScale = Vector3.Lerp(blade_dual.transform.localScale, Vector3.one, Time.deltaTime * 10);
                 // isDualSaber is true here, so the threshold is always 0.5.
                 if (blade_dual.transform.localScale.y > (isDualSaber ? 0.5 : 0.9) && trail != null && !trail.GetComponent<Renderer>().enabled)
                 {
